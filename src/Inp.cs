@@ -40,18 +40,17 @@ public class Inp {
 			Horizontal = Input.GetAxisRaw ("Joy1 Axis 1");
 			Vertical = Input.GetAxisRaw ("Joy1 Axis 2");
 
-			// Buttons are crossed: P1 reads joystick 2 and P2 reads joystick 1, while the axes are
-			// not crossed. A button counts only on its press frame.
-			ButtonA = Input.GetKeyDown(KeyCode.Joystick2Button0);
-			ButtonB = Input.GetKeyDown(KeyCode.Joystick2Button1);
+			// A button counts only on its press frame.
+			ButtonA = Input.GetKeyDown(KeyCode.Joystick1Button0);
+			ButtonB = Input.GetKeyDown(KeyCode.Joystick1Button1);
 			break;
 
 		case PlayerController.PlayerNum.P2:
 			Horizontal = Input.GetAxisRaw ("Joy2 Axis 1");
 			Vertical = Input.GetAxisRaw ("Joy2 Axis 2");
 
-			ButtonA = Input.GetKeyDown(KeyCode.Joystick1Button0);
-			ButtonB = Input.GetKeyDown(KeyCode.Joystick1Button1);
+			ButtonA = Input.GetKeyDown(KeyCode.Joystick2Button0);
+			ButtonB = Input.GetKeyDown(KeyCode.Joystick2Button1);
 			break;
 		}
 	}

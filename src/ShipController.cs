@@ -176,8 +176,7 @@ public class ShipController : MonoBehaviour
         }
         else if(inp.Vertical > 0)
         {   
-            // This compares world z velocity, not speed along the ship's heading.
-            if(this.rb.velocity.z < this.maxSpeed)
+            if(this.rb.velocity.magnitude < this.maxSpeed)
             {
                 rb.AddForce(this.movePower * inp.Vertical * this.transform.forward);
             }
