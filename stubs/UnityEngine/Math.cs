@@ -131,7 +131,8 @@ namespace UnityEngine
 
         internal static float Degrees(float radians) => radians * 180 / MathF.PI;
 
-        static float Wrap(float degrees) => degrees < 0 ? degrees + 360 : degrees;
+        // A hair below zero, as rounding leaves it, reads as zero.
+        static float Wrap(float degrees) => degrees < -1e-3f ? degrees + 360 : MathF.Max(degrees, 0);
     }
 
     public struct Color
