@@ -146,8 +146,9 @@ namespace UnityEngine
                 Input.last = Input.held;
                 if (pending >= 0)
                 {
-                    LoadScene(pending);
+                    int index = pending;
                     pending = -1;
+                    LoadScene(index);
                 }
             }
         }
