@@ -33,7 +33,7 @@ public class CameraFollow : MonoBehaviour {
 
 	void AddRotationX(Transform trans, float deltaX){
 
-		float oldX = trans.rotation.eulerAngles.y;
+		float oldX = trans.rotation.eulerAngles.x;
 		ChangeRotationX (trans, oldX + deltaX);
 	}
 

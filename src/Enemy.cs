@@ -65,6 +65,7 @@ public class Enemy : MonoBehaviour
         else if (Col.gameObject.tag == "AcquiryRange")
         {
             state = State.Idle;
+            rigidbody.velocity = Vector3.zero;
         }
     }
 

@@ -68,8 +68,14 @@ public class EnemyCannon : MonoBehaviour
             GameObject NewBullet = PickObjectFromPool(BulletPrefab, AllBullets);
             NewBullet.GetComponent<EnemyBulletController>().ShootBullet(transform.position, bulletY, transform.rotation);
 
-            Invoke("Action", 5);
+            Invoke("Reload", 5);
         }
+    }
+
+    void Reload()
+    {
+        CanShoot = true;
+        Action();
     }
 
     //Shoots a bullet

@@ -62,11 +62,11 @@ public class SeaWaveNormalThing : MonoBehaviour//class for componets attached to
                 albedoNewOffset.y += 1.0f;
 
 
-            if (albedoDelta.x > 1.0f && albedoNewOffset.x > 1.0f)
+            if (albedoDelta.x > 0.0f && albedoNewOffset.x > 1.0f)
                 albedoNewOffset.x -= 1.0f;
 
 
-            if (albedoDelta.y > 1.0f && albedoNewOffset.y > 1.0f)
+            if (albedoDelta.y > 0.0f && albedoNewOffset.y > 1.0f)
                 albedoNewOffset.y -= 1.0f;
 
 
@@ -78,11 +78,11 @@ public class SeaWaveNormalThing : MonoBehaviour//class for componets attached to
                 normalNewOffset.y += 1.0f;
 
 
-            if (normalDelta.x > 1.0f && normalNewOffset.x > 1.0f)
+            if (normalDelta.x > 0.0f && normalNewOffset.x > 1.0f)
                 normalNewOffset.x -= 1.0f;
 
 
-            if (normalDelta.y > 1.0f && normalNewOffset.y > 1.0f)
+            if (normalDelta.y > 0.0f && normalNewOffset.y > 1.0f)
                 normalNewOffset.y -= 1.0f;
 
 
