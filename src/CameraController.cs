@@ -18,7 +18,7 @@ public class CameraController : MonoBehaviour
 
     void Update()
     {
-        TP(transform.position);
+        FollowPlayer(transform.position);
         Offset = Player.position - transform.position;
 
         if (rotateWithPlayer)
@@ -32,7 +32,7 @@ public class CameraController : MonoBehaviour
 
     }
 
-    void TP(Vector3 CurrentP)
+    void FollowPlayer(Vector3 CurrentP)
     {
         // The smooth time is SmoothTime squared, so 0.5 gives 0.25 seconds. The speed is capped at
         // 0.5 units per second.
